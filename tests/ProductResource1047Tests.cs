@@ -101,7 +101,7 @@ namespace Project1047.Tests
         }
 
         [Fact]
-        public void PerformActionMultipleRunsTheCallersQueryAndGivesEmptyOnError()
+        public void PerformActionMultipleRunsTheCallersQueryAndThrowsOnError()
         {
             Save("one", "http://one", 1);
             Save("two", "http://two", 2);
@@ -113,9 +113,7 @@ namespace Project1047.Tests
             Assert.Equal(new[] { "two", "three" }, found.Select(r => r.Name));
             Assert.Equal(2, found.NumItems);
 
-            found = data.PerformActionMultiple(AuthUserID, new QueryAction<CEProductResource1047>("No_Such_Column = 1", false));
-            Assert.Empty(found);
-            Assert.Equal(0, found.NumItems);
+            Assert.ThrowsAny<Exception>(() => data.PerformActionMultiple(AuthUserID, new QueryAction<CEProductResource1047>("No_Such_Column = 1", false)));
         }
     }
 }

@@ -95,7 +95,7 @@ namespace Project1047.Tests
         }
 
         [Fact]
-        public void PerformActionMultipleRunsTheCallersQuery()
+        public void PerformActionMultipleRunsTheCallersQueryAndThrowsOnError()
         {
             Save(51, "Dr");
             Save(52, "Mr");
@@ -105,6 +105,7 @@ namespace Project1047.Tests
 
             Assert.Equal(new[] { 52 }, found.Select(d => d.UserID));
             Assert.Equal(1, found.NumItems);
+            Assert.ThrowsAny<Exception>(() => data.PerformActionMultiple(AuthUserID, new QueryAction<CEUserDetail1047>("No_Such_Column = 1", false)));
         }
     }
 }

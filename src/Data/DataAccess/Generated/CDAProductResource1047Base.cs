@@ -278,11 +278,12 @@ namespace Project1047.Data.DataAccess.Generated
                 catch (Exception ex)
                 {
                     CUtils.SendEmail("developer@mail.example", "developer@mail.example", "", "Dynamic SQL Error", ex.ToString() + "<br/><br/>" + qrAction.ToSQL(), true, null, "");
+                    throw;
                 }
             }
 
-            // Returned when the action is not a query action for this entity, or when the query
-            // throws; the caller then receives an empty collection with NumItems 0.
+            // Returned when the action is not a query action for this entity; the caller then
+            // receives an empty collection with NumItems 0.
             return new CEProductResource1047s();
         }
 

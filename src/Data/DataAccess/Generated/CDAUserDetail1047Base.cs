@@ -260,8 +260,8 @@ namespace Project1047.Data.DataAccess.Generated
 				}
 				catch (Exception ex)
 				{
-                    // Errors are mailed with the generated SQL and not rethrown, so a failed query
-                    // looks the same to the caller as an empty result.
+                    // Errors are mailed with the generated SQL and rethrown, so a failed query
+                    // does not look like an empty result to the caller.
                     CUtils.SendEmail("sql.alerts@mail.example", // from
                         "sql.alerts@mail.example", // to
                         "", // BCC's
@@ -270,6 +270,7 @@ namespace Project1047.Data.DataAccess.Generated
                         true,                                     // is HTML
                         null,                                       // attachment
                         ""); // attachment names
+					throw;
 				}	
 			}
 			
