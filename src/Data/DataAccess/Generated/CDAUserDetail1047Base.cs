@@ -313,7 +313,6 @@ namespace Project1047.Data.DataAccess.Generated
 
 			var userDetail1047 = new CEUserDetail1047Ext();
 			userDetail1047.UserID = (int)reader["User_ID"];
-			userDetail1047.UserID = (int)reader["User_ID"];
 			userDetail1047.Title = (String)reader["Title"];
 			// Nullable casts let DBNull map to null only if CSafeDataReader turns DBNull into
 			// null; the non-nullable User_ID and Title casts need values.
