@@ -54,19 +54,16 @@ namespace Project1047.Data.DataAccess
 
         public virtual CUserItem1047s PopulateUserFilterFromDataReaderV2(CSafeDataReader reader)
         {
-            CUserItem1047s users = null;
-
             // A result with no affected records yields an empty list, never null, so callers can
             // set NumItems on it without a check.
             if (reader.RecordsAffected == 0)
             {
-                users = new CUserItem1047s();
-                return users;
+                return new CUserItem1047s();
             }
 
             CDAUser dbUser = new CDAUser();
 
-            users = new CUserItem1047s();
+            CUserItem1047s users = new CUserItem1047s();
 
             while (reader.Read())
             {
@@ -89,9 +86,7 @@ namespace Project1047.Data.DataAccess
             SqlCommand cmd = CDataCommon.GetNewCommand("csp_UserModificationKey1047");
             cmd.Parameters.Add(CDataCommon.CreateParameter("@Auth_User_ID", AuthUserID, SqlDbType.Int));
 
-            string key =  CDataCommon.ExecuteSafeDataReader(cmd, PopulateUserModificationKeyFromDataReader);
-
-            return key;
+            return CDataCommon.ExecuteSafeDataReader(cmd, PopulateUserModificationKeyFromDataReader);
         }
 
         /// <summary>
